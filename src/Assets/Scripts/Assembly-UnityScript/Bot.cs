@@ -68,6 +68,7 @@ public class Bot : MonoBehaviour {
 		Red = Random.value;
 		Green = Random.value;
 		Blue = Random.value;
+		BodyColor.color = new Color(Red, Green, Blue);
 		if (Red + Green > 1.8f)
 		{
 			BodyColor.color = new Color(Red, Green, 0);
