@@ -58,22 +58,26 @@ public class RuleTests
     }
 
     [Fact]
-    public void FinishPaysOnceOnALossAndTheOtherSidesCrossingChangesNothing()
+    public void FinishPaysOnceWhoeverCrossesFirstAndTheOtherSidesCrossingChangesNothing()
     {
-        PlayerPrefs.SetInt("Car", 2);
-        PlayerPrefs.SetInt("Money", 10);
-        Load("Drag1");
-        GameObject.FindGameObjectWithTag("Bot").transform.position = new Vector3(3, 0.5f, -1001);
-        Play("wait 1");
-        Player.transform.position = new Vector3(0, 0.5f, -1001);
-        Play("wait 1");
-        Assert.Equal((0, 1), (PlayerPrefs.GetInt("Win"), PlayerPrefs.GetInt("Lose")));
-        Assert.Contains("Lose", Shown());
-        Assert.DoesNotContain("Win", Shown());
-        Play("wait 1.1");
-        Assert.Equal(("Menu", 460), (Engine.Scene, PlayerPrefs.GetInt("Money")));
-        Play("wait 5");
-        Assert.Equal(460, PlayerPrefs.GetInt("Money"));
+        foreach ((string first, string second, string shown) in new[] { ("Bot", "Player", "Lose"), ("Player", "Bot", "Win") })
+        {
+            PlayerPrefs.SetInt("Car", 2);
+            PlayerPrefs.SetInt("Money", 10);
+            Load("Drag1");
+            foreach (string tag in new[] { first, second })
+            {
+                Transform car = GameObject.FindGameObjectWithTag(tag).transform;
+                car.position = new Vector3(car.position.x, car.position.y, -1001);
+                Play("wait 1");
+            }
+            Assert.Equal(shown == "Win" ? (1, 0) : (0, 1), (PlayerPrefs.GetInt("Win"), PlayerPrefs.GetInt("Lose")));
+            Assert.Equal(new[] { shown }, Shown().Where(name => name == "Win" || name == "Lose"));
+            Play("wait 1.1");
+            Assert.Equal(("Menu", 460), (Engine.Scene, PlayerPrefs.GetInt("Money")));
+            Play("wait 5");
+            Assert.Equal(460, PlayerPrefs.GetInt("Money"));
+        }
     }
 
     [Fact]
