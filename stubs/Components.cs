@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum RigidbodyConstraints { None, FreezeRotationY = 32 }
+    public enum RigidbodyConstraints { None, FreezeRotationY }
 
     public class Rigidbody : Component
     {
