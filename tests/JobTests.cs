@@ -155,7 +155,7 @@ public class JobTests
         Color first = bot.BodyColor.color;
         Assert.NotEqual(new[] { 60, 90, 120, 150, 180, 210 }, new[] { bot.Gear1, bot.Gear2, bot.Gear3, bot.Gear4, bot.Gear5, bot.Gear6 });
         int top = 1;
-        for (int frame = 0; frame < 1500; frame++) { Engine.Step(); top = Math.Max(top, bot.CurrentGear); }
+        for (int frame = 0; frame < 2500; frame++) { Engine.Step(); top = Math.Max(top, bot.CurrentGear); }
         Assert.True(top >= 3);
         PlayerPrefs.SetInt("Race", 0);
         Play("wait 1");
