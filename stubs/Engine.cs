@@ -87,7 +87,7 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime => 0.02f;
-        public static double time { get; internal set; }
+        internal static double time;
     }
 
     public static class Screen
