@@ -69,8 +69,7 @@ namespace UnityEngine
             foreach (Transform child in go.transform.children) Remove(child.gameObject);
         }
 
-        static List<MonoBehaviour> Behaviours() =>
-            objects.Where(go => go.activeInHierarchy).SelectMany(go => go.components.OfType<MonoBehaviour>()).Where(b => b.enabled).ToList();
+        static List<MonoBehaviour> Behaviours() => Object.FindObjectsOfType<MonoBehaviour>().Where(b => b.enabled).ToList();
 
         static void Call(MonoBehaviour b, string method)
         {
