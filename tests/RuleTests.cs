@@ -65,6 +65,8 @@ public class RuleTests
             PlayerPrefs.SetInt("Car", 2);
             PlayerPrefs.SetInt("Money", 10);
             Load("Drag1");
+            var (console, printed) = (Console.Out, new System.IO.StringWriter());
+            Console.SetOut(printed);
             foreach (string tag in new[] { first, second })
             {
                 Transform car = GameObject.FindGameObjectWithTag(tag).transform;
@@ -74,6 +76,8 @@ public class RuleTests
             Assert.Equal(shown == "Win" ? (1, 0) : (0, 1), (PlayerPrefs.GetInt("Win"), PlayerPrefs.GetInt("Lose")));
             Assert.Equal(new[] { shown }, Shown().Where(name => name == "Win" || name == "Lose"));
             Play("wait 1.1");
+            Console.SetOut(console);
+            Assert.Equal(1, printed.ToString().Split(Environment.NewLine).Count(line => line == shown + "!"));
             Assert.Equal(("Menu", 460), (Engine.Scene, PlayerPrefs.GetInt("Money")));
             Play("wait 5");
             Assert.Equal(460, PlayerPrefs.GetInt("Money"));

@@ -40,7 +40,7 @@ public class Finish : UnityEngine.MonoBehaviour
     }
     public virtual void FixedUpdate()
     {
-        if (!(Player.transform.position.z > -1000) && UnityEngine.PlayerPrefs.GetInt("Lose") == 0)
+        if (!(Player.transform.position.z > -1000) && UnityEngine.PlayerPrefs.GetInt("Lose") == 0 && UnityEngine.PlayerPrefs.GetInt("Win") == 0)
         {
             UnityEngine.PlayerPrefs.SetInt("Win", 1);
             print("Win!");
@@ -49,7 +49,7 @@ public class Finish : UnityEngine.MonoBehaviour
             FinishText.gameObject.SetActive(true);
             UnityEngine.PlayerPrefs.SetInt("Race", 0);
         }
-        if (!(BotCar.transform.position.z > -1000) && UnityEngine.PlayerPrefs.GetInt("Win") == 0)
+        if (!(BotCar.transform.position.z > -1000) && UnityEngine.PlayerPrefs.GetInt("Win") == 0 && UnityEngine.PlayerPrefs.GetInt("Lose") == 0)
         {
             UnityEngine.PlayerPrefs.SetInt("Lose", 1);
             print("Lose!");
