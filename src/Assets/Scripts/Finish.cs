@@ -1,80 +1,83 @@
+using UnityEngine;
+using System.Collections;
+
 [System.Serializable]
-public class Finish : UnityEngine.MonoBehaviour
+public class Finish : MonoBehaviour
 {
-    public UnityEngine.GameObject Player;
-    public UnityEngine.GameObject BotCar;
-    public UnityEngine.GUIText FinishText;
-    public UnityEngine.GUITexture Win;
-    public UnityEngine.GUITexture Lose;
-    public UnityEngine.GameObject AdPanel;
+    public GameObject Player;
+    public GameObject BotCar;
+    public GUIText FinishText;
+    public GUITexture Win;
+    public GUITexture Lose;
+    public GameObject AdPanel;
     public virtual void Start()
     {
-        UnityEngine.PlayerPrefs.SetInt("Win", 0);
-        UnityEngine.PlayerPrefs.SetInt("Lose", 0);
-        Player = UnityEngine.GameObject.FindGameObjectWithTag("Player");
-        BotCar = UnityEngine.GameObject.FindGameObjectWithTag("Bot");
+        PlayerPrefs.SetInt("Win", 0);
+        PlayerPrefs.SetInt("Lose", 0);
+        Player = GameObject.FindGameObjectWithTag("Player");
+        BotCar = GameObject.FindGameObjectWithTag("Bot");
         StartCoroutine(Race());
-        UnityEngine.Rect winInset = Win.pixelInset;
-        winInset.x = (UnityEngine.Screen.width / 2) - 100;
+        Rect winInset = Win.pixelInset;
+        winInset.x = (Screen.width / 2) - 100;
         Win.pixelInset = winInset;
         winInset = Win.pixelInset;
-        winInset.y = (UnityEngine.Screen.height / 2) - 80;
+        winInset.y = (Screen.height / 2) - 80;
         Win.pixelInset = winInset;
-        UnityEngine.Rect loseInset = Lose.pixelInset;
-        loseInset.x = (UnityEngine.Screen.width / 2) - 130;
+        Rect loseInset = Lose.pixelInset;
+        loseInset.x = (Screen.width / 2) - 130;
         Lose.pixelInset = loseInset;
         loseInset = Lose.pixelInset;
-        loseInset.y = (UnityEngine.Screen.height / 2) - 55;
+        loseInset.y = (Screen.height / 2) - 55;
         Lose.pixelInset = loseInset;
-        UnityEngine.Vector2 finishOffset = FinishText.pixelOffset;
-        finishOffset.x = UnityEngine.Screen.width / 2;
+        Vector2 finishOffset = FinishText.pixelOffset;
+        finishOffset.x = Screen.width / 2;
         FinishText.pixelOffset = finishOffset;
         finishOffset = FinishText.pixelOffset;
-        finishOffset.y = (UnityEngine.Screen.height / 2) + 150;
+        finishOffset.y = (Screen.height / 2) + 150;
         FinishText.pixelOffset = finishOffset;
         FinishText.gameObject.SetActive(false);
-        FinishText.text = ("+" + (150 * (1 + UnityEngine.PlayerPrefs.GetInt("Car"))).ToString()) + "$";
+        FinishText.text = ("+" + (150 * (1 + PlayerPrefs.GetInt("Car"))).ToString()) + "$";
         Win.gameObject.SetActive(false);
         Lose.gameObject.SetActive(false);
         AdPanel.gameObject.SetActive(false);
     }
     public virtual void FixedUpdate()
     {
-        if (!(Player.transform.position.z > -1000) && UnityEngine.PlayerPrefs.GetInt("Lose") == 0 && UnityEngine.PlayerPrefs.GetInt("Win") == 0)
+        if (!(Player.transform.position.z > -1000) && PlayerPrefs.GetInt("Lose") == 0 && PlayerPrefs.GetInt("Win") == 0)
         {
-            UnityEngine.PlayerPrefs.SetInt("Win", 1);
+            PlayerPrefs.SetInt("Win", 1);
             print("Win!");
             StartCoroutine(BackToMenu());
             Win.gameObject.SetActive(true);
             FinishText.gameObject.SetActive(true);
-            UnityEngine.PlayerPrefs.SetInt("Race", 0);
+            PlayerPrefs.SetInt("Race", 0);
         }
-        if (!(BotCar.transform.position.z > -1000) && UnityEngine.PlayerPrefs.GetInt("Win") == 0 && UnityEngine.PlayerPrefs.GetInt("Lose") == 0)
+        if (!(BotCar.transform.position.z > -1000) && PlayerPrefs.GetInt("Win") == 0 && PlayerPrefs.GetInt("Lose") == 0)
         {
-            UnityEngine.PlayerPrefs.SetInt("Lose", 1);
+            PlayerPrefs.SetInt("Lose", 1);
             print("Lose!");
             Lose.gameObject.SetActive(true);
-            UnityEngine.PlayerPrefs.SetInt("Race", 0);
+            PlayerPrefs.SetInt("Race", 0);
             StartCoroutine(BackToMenu());
         }
     }
-    public virtual System.Collections.IEnumerator BackToMenu()
+    public virtual IEnumerator BackToMenu()
     {
         AdPanel.gameObject.SetActive(true);
-        yield return new UnityEngine.WaitForSeconds(3);
-        UnityEngine.PlayerPrefs.SetInt("Money", UnityEngine.PlayerPrefs.GetInt("Money") + (150 * (1 + UnityEngine.PlayerPrefs.GetInt("Car"))));
-        UnityEngine.Application.LoadLevel("Menu");
+        yield return new WaitForSeconds(3);
+        PlayerPrefs.SetInt("Money", PlayerPrefs.GetInt("Money") + (150 * (1 + PlayerPrefs.GetInt("Car"))));
+        Application.LoadLevel("Menu");
     }
-    public virtual System.Collections.IEnumerator Race()
+    public virtual IEnumerator Race()
     {
-        yield return new UnityEngine.WaitForSeconds(1);
+        yield return new WaitForSeconds(1);
         print(3);
-        yield return new UnityEngine.WaitForSeconds(1);
+        yield return new WaitForSeconds(1);
         print(2);
-        yield return new UnityEngine.WaitForSeconds(1);
+        yield return new WaitForSeconds(1);
         print(1);
-        yield return new UnityEngine.WaitForSeconds(1);
+        yield return new WaitForSeconds(1);
         print("GO!");
-        UnityEngine.PlayerPrefs.SetInt("Race", 1);
+        PlayerPrefs.SetInt("Race", 1);
     }
 }

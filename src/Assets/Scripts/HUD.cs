@@ -1,22 +1,24 @@
+using UnityEngine;
+
 [System.Serializable]
-public class HUD : UnityEngine.MonoBehaviour
+public class HUD : MonoBehaviour
 {
-    public UnityEngine.GameObject PlayerCar;
-    public UnityEngine.Transform Pointer;
-    public UnityEngine.GameObject Light1;
-    public UnityEngine.GameObject Light2;
-    public UnityEngine.GameObject Light3;
+    public GameObject PlayerCar;
+    public Transform Pointer;
+    public GameObject Light1;
+    public GameObject Light2;
+    public GameObject Light3;
     public virtual void Start()
     {
         Light3.SetActive(false);
         Light2.SetActive(false);
         Light1.SetActive(false);
-        PlayerCar = UnityEngine.GameObject.FindGameObjectWithTag("Player");
+        PlayerCar = GameObject.FindGameObjectWithTag("Player");
     }
     public virtual void FixedUpdate()
     {
         float speed = 112 - (196 * PlayerCar.audio.pitch);
-        UnityEngine.Vector3 pointerAngles = Pointer.eulerAngles;
+        Vector3 pointerAngles = Pointer.eulerAngles;
         pointerAngles.z = speed;
         Pointer.eulerAngles = pointerAngles;
         if (!(PlayerCar.audio.pitch <= 0.8f))
