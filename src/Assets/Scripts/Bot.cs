@@ -107,26 +107,21 @@ public class Bot : MonoBehaviour {
 		RearLeftCollider = transform.Find("RL").GetComponent<WheelCollider>();
 		RearRightCollider = transform.Find("RR").GetComponent<WheelCollider>();
 		CurrentGear = 1;
-		Gear1 += (int)Random.Range(-20, 20);
-		Gear2 += (int)Random.Range(-20, 20);
-		Gear3 += (int)Random.Range(-20, 20);
-		Gear4 += (int)Random.Range(-20, 20);
-		Gear5 += (int)Random.Range(-20, 20);
-		Gear6 += (int)Random.Range(-20, 20);
-		float Rbot = -0.45f;
-		Vector3 vector = rigidbody.centerOfMass;
-		float r;
-		Vector3 vector2;
-		vector.y = r = Rbot;
-		rigidbody.centerOfMass = vector2 = vector;
+		Gear1 += Random.Range(-20, 20);
+		Gear2 += Random.Range(-20, 20);
+		Gear3 += Random.Range(-20, 20);
+		Gear4 += Random.Range(-20, 20);
+		Gear5 += Random.Range(-20, 20);
+		Gear6 += Random.Range(-20, 20);
+		Vector3 centerOfMass = rigidbody.centerOfMass;
+		centerOfMass.y = -0.45f;
+		rigidbody.centerOfMass = centerOfMass;
 		audio.pitch = 0.1f;
-		return;
 	}
 
 	public virtual void WheelPosition()
 	{
 		RaycastHit info = new RaycastHit();
-		Vector3 vector = new Vector3();
 		{
 			if (Physics.Raycast(FrontLeftCollider.transform.position, -FrontLeftCollider.transform.up, out info, FrontLeftCollider.suspensionDistance + FrontLeftCollider.radius))
 			{
@@ -161,7 +156,6 @@ public class Bot : MonoBehaviour {
 				RRTrans.position = RearRightCollider.transform.position - RearRightCollider.transform.up * RearRightCollider.suspensionDistance;
 			}
 		}
-		return;
 	}
 
 	public virtual void Update()
@@ -232,7 +226,6 @@ public class Bot : MonoBehaviour {
 				StartCoroutine(BackFireEffect());
 			}
 		}
-		return;
 	}
 
 	public virtual void FixedUpdate()
@@ -363,7 +356,6 @@ public class Bot : MonoBehaviour {
 		frontLeftFriction.stiffness = 1;
 		FrontLeftCollider.forwardFriction = frontLeftFriction;
 		rigidbody.constraints = RigidbodyConstraints.FreezeRotationY;
-		return;
 	}
 
 }

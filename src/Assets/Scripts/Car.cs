@@ -232,12 +232,12 @@ public class Car : MonoBehaviour {
 			Acc = true;
 			audio.pitch = Mathf.Lerp (audio.pitch, -EngineSound / 2, 0.15f);
 			if (audio.pitch < 1) {
-				if (CurrentGear == 1) Torque = (HP + Upgrade) / (1 + Gear1/(float)300);
-				if (CurrentGear == 2) Torque = (HP + Upgrade) / (1 + Gear2/(float)300);
-				if (CurrentGear == 3) Torque = (HP + Upgrade) / (1 + Gear3/(float)300);
-				if (CurrentGear == 4) Torque = (HP  + Upgrade)/ (1 + Gear4/(float)300);
-				if (CurrentGear == 5) Torque = (HP + Upgrade) / (1 + Gear5/(float)300);
-				if (CurrentGear == 6) Torque = (HP + Upgrade) / (1 + Gear6/(float)300);
+				if (CurrentGear == 1) Torque = (HP + Upgrade) / (1 + Gear1 / 300f);
+				if (CurrentGear == 2) Torque = (HP + Upgrade) / (1 + Gear2 / 300f);
+				if (CurrentGear == 3) Torque = (HP + Upgrade) / (1 + Gear3 / 300f);
+				if (CurrentGear == 4) Torque = (HP  + Upgrade)/ (1 + Gear4 / 300f);
+				if (CurrentGear == 5) Torque = (HP + Upgrade) / (1 + Gear5 / 300f);
+				if (CurrentGear == 6) Torque = (HP + Upgrade) / (1 + Gear6 / 300f);
 			} else Torque =  -10;
 		}
 		SpeedometerText.text = (rigidbody.velocity.magnitude * 3.6f).ToString("F0") + " km/h"; 

@@ -16,11 +16,11 @@ public class Menu : MonoBehaviour
 
     public bool CamBool;
 
-    public bool NosBool;
+    public bool NosBool = true;
 
     public bool TuningBool;
 
-    public bool MainMenu;
+    public bool MainMenu = true;
 
     public Car Car;
 
@@ -79,12 +79,6 @@ public class Menu : MonoBehaviour
     public GUITexture ExhaustUP;
 
     public GUITexture NosUP;
-
-    public Menu()
-    {
-        MainMenu = true;
-        NosBool = true;
-    }
 
     public void Start()
     {
