@@ -142,17 +142,17 @@ public class CarShop1 : MonoBehaviour
                 }
             }
         }
-        foreach (Touch touch1 in Input.touches)
+        foreach (Touch touch in Input.touches)
         {
-            if (touch1.phase == TouchPhase.Began && Next.HitTest(touch1.position) && CurrCar < 4)
+            if (touch.phase == TouchPhase.Began && Next.HitTest(touch.position) && CurrCar < 4)
             {
                 CurrCar++;
                 ChooseCar();
             }
         }
-        foreach (Touch touch2 in Input.touches)
+        foreach (Touch touch in Input.touches)
         {
-            if (touch2.phase == TouchPhase.Began && Last.HitTest(touch2.position) && CurrCar > 0)
+            if (touch.phase == TouchPhase.Began && Last.HitTest(touch.position) && CurrCar > 0)
             {
                 CurrCar--;
                 ChooseCar();

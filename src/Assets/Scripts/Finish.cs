@@ -43,7 +43,7 @@ public class Finish : MonoBehaviour
     }
     public virtual void FixedUpdate()
     {
-        if (!(Player.transform.position.z > -1000) && PlayerPrefs.GetInt("Lose") == 0 && PlayerPrefs.GetInt("Win") == 0)
+        if (Player.transform.position.z <= -1000 && PlayerPrefs.GetInt("Lose") == 0 && PlayerPrefs.GetInt("Win") == 0)
         {
             PlayerPrefs.SetInt("Win", 1);
             print("Win!");
@@ -52,7 +52,7 @@ public class Finish : MonoBehaviour
             FinishText.gameObject.SetActive(true);
             PlayerPrefs.SetInt("Race", 0);
         }
-        if (!(BotCar.transform.position.z > -1000) && PlayerPrefs.GetInt("Win") == 0 && PlayerPrefs.GetInt("Lose") == 0)
+        if (BotCar.transform.position.z <= -1000 && PlayerPrefs.GetInt("Win") == 0 && PlayerPrefs.GetInt("Lose") == 0)
         {
             PlayerPrefs.SetInt("Lose", 1);
             print("Lose!");

@@ -17,13 +17,13 @@ public class HUD : MonoBehaviour
     }
     public virtual void FixedUpdate()
     {
-        float speed = 112 - (196 * PlayerCar.audio.pitch);
+        float needleAngle = 112 - (196 * PlayerCar.audio.pitch);
         Vector3 pointerAngles = Pointer.eulerAngles;
-        pointerAngles.z = speed;
+        pointerAngles.z = needleAngle;
         Pointer.eulerAngles = pointerAngles;
-        if (!(PlayerCar.audio.pitch <= 0.8f))
+        if (PlayerCar.audio.pitch > 0.8f)
         {
-            if (!(Pointer.eulerAngles.z >= 300))
+            if (Pointer.eulerAngles.z < 300)
             {
                 Light1.SetActive(true);
             }
@@ -31,7 +31,7 @@ public class HUD : MonoBehaviour
             {
                 Light1.SetActive(false);
             }
-            if (!(Pointer.eulerAngles.z >= 285))
+            if (Pointer.eulerAngles.z < 285)
             {
                 Light2.SetActive(true);
             }
@@ -39,7 +39,7 @@ public class HUD : MonoBehaviour
             {
                 Light2.SetActive(false);
             }
-            if (!(Pointer.eulerAngles.z >= 278))
+            if (Pointer.eulerAngles.z < 278)
             {
                 Light3.SetActive(true);
             }
