@@ -6,7 +6,7 @@ using Xunit;
 // The engine's state is static, so the tests run one at a time; each sets the PlayerPrefs it relies on.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// One test a job of ../shared/DESIGN.md, through the example's scenes and commands.
+// One test for each thing the game does, played through the example's scenes and commands.
 public class JobTests
 {
     public JobTests()

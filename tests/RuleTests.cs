@@ -4,7 +4,7 @@ using UnityEngine;
 using Xunit;
 using static JobTests;
 
-// The rules the jobs rest on, related cases grouped.
+// The rules under those: stage prices, the shop, the bot's class, the finish, the bot's gearbox, NOS.
 public class RuleTests
 {
     public RuleTests()
